@@ -17,7 +17,7 @@ namespace MediaPortal.GUI.MyStreamRadio
 
         private static bool requesting = false;
 
-        public Request(string url, string username, string password)
+        public Request(string url, string username = "", string password = "")
         {
                 _Url = url;
                 _UserName = username;
@@ -52,6 +52,7 @@ namespace MediaPortal.GUI.MyStreamRadio
                 System.IO.StreamReader streamReader = new System.IO.StreamReader(dataStream, encodeSet);
 
                 string page = streamReader.ReadToEnd();
+                webResponse.Close();
                 requesting = false;
                 return page;
             }
