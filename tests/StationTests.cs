@@ -20,5 +20,19 @@ namespace MyStreamRadio.Tests
             Assert.Equal(new[] { "1", "http://radio.test/np", "np", "2", "Now: ", "By: ", "</p>", " - ", "src=\"", "yes" },
                 new[] { station.Method, station.GetURL, station.Search, station.Offset, station.Start1, station.Start2, station.Stop, station.Devider, station.Image, station.Swap });
         }
+
+        [Fact]
+        public void A_short_name_loads_the_profile_in_the_radio_folder_that_has_it()
+        {
+            string radio = System.IO.Path.Combine(Host.Folder, "Radio");
+            Host.Profile(radio, "Jazz Radio", "jazz", "<method>3</method>");
+            Host.Profile(radio, "Rock Radio", "rock", "<method>5</method>");
+
+            Station station = new Station("rock");
+            Assert.Equal(new[] { "Rock Radio", "5" }, new[] { station.Name, station.Method });
+
+            station = new Station("pop");
+            Assert.Equal(new string[] { null, null }, new[] { station.Name, station.Method });
+        }
     }
 }

@@ -45,8 +45,8 @@ namespace MediaPortal.GUI.MyStreamRadio
             string path = Path.GetDirectoryName(Filename);                                    //ParentPath
             string fileName = Path.GetFileName(Filename);                                     //file Name
 
-            DirectoryInfo dir = new DirectoryInfo(path);
-            FileInfo[] foundFiles = dir.GetFiles(fileName, SearchOption.AllDirectories);      //search file in parent path
+            FileInfo[] foundFiles = path == "" ? new FileInfo[0] :                             //a short name has no parent path
+                new DirectoryInfo(path).GetFiles(fileName, SearchOption.AllDirectories);      //search file in parent path
 
             if (foundFiles.Length > 0)          //filename is already xml-file  
             {
@@ -85,7 +85,7 @@ namespace MediaPortal.GUI.MyStreamRadio
                                     // not taken from the file that matched. It only works when the
                                     // file is named after profile/station/name. If that file does
                                     // not exist, QueryXml does nothing and every field stays null.
-                                    path = path + "\\radio\\" + aName + ".xml";               //rename string from main name of station to xml file name
+                                    path = path + "\\Radio\\" + aName + ".xml";               //rename string from main name of station to xml file name
 
                                     QueryXml(path);                                           //procedure to read xml file
 
