@@ -27,37 +27,14 @@ namespace MyStreamRadio.Tests
             return station.Artist + " | " + station.Title + " | " + station.Picture;
         }
 
-        [Fact]
-        public void Method1_splits_the_line_offset_after_search_at_the_devider()
+        [Theory]
+        [InlineData("1", "<div class=\"np\">\n<p>Now: abba - waterloo <img src=\"covers/w.jpg\"></p>\n", "class=\"np\"", "1", "Now: ", "", "<img", " - ", "src=\"")]
+        [InlineData("2", "<ul class=\"np\">\n<li>cover: covers/w.jpg</li>\n<li>one: abba</li>\n<li>two: waterloo</li>\n", "class=\"np\"", "0", "one: ", "two: ", "</li>", "", "cover: ")]
+        [InlineData("3", "<p>title: waterloo</p>\n<p>artist: abba</p>\n<p>cover: covers/w.jpg</p>\n", "", "0", "title: ", "artist: ", "</p>", "", "cover: ")]
+        public void Methods_1_to_3_store_the_song_swap_it_and_mark_when_nothing_is_found(string method, string page, string search,
+            string offset, string start1, string start2, string stop, string devider, string image)
         {
-            Station station = Station("1", Host.Page("m1.html", "<div class=\"np\">\n<p>Now: abba - waterloo <img src=\"covers/w.jpg\"></p>\n"),
-                search: "class=\"np\"", offset: "1", start1: "Now: ", stop: "<img", devider: " - ", image: "src=\"");
-
-            Assert.Equal("Abba | Waterloo | http://radio.test/covers/w.jpg", Parse(station));
-            station.Swap = "yes";
-            Assert.Equal("Waterloo | Abba | http://radio.test/covers/w.jpg", Parse(station));
-            station.Search = "nowhere";
-            Assert.Equal("... | ... | http://radio.test/covers/w.jpg", Parse(station));
-        }
-
-        [Fact]
-        public void Method2_stores_start1_as_artist_unless_swapped()
-        {
-            Station station = Station("2", Host.Page("m2.html", "<ul class=\"np\">\n<li>cover: covers/w.jpg</li>\n<li>one: abba</li>\n<li>two: waterloo</li>\n"),
-                search: "class=\"np\"", start1: "one: ", start2: "two: ", stop: "</li>", image: "cover: ");
-
-            Assert.Equal("Abba | Waterloo | http://radio.test/covers/w.jpg", Parse(station));
-            station.Swap = "yes";
-            Assert.Equal("Waterloo | Abba | http://radio.test/covers/w.jpg", Parse(station));
-            station.Search = "nowhere";
-            Assert.Equal("... | ... | http://radio.test/covers/w.jpg", Parse(station));
-        }
-
-        [Fact]
-        public void Method3_reads_title_and_artist_from_any_line()
-        {
-            Station station = Station("3", Host.Page("m3.html", "<p>title: waterloo</p>\n<p>artist: abba</p>\n<p>cover: covers/w.jpg</p>\n"),
-                start1: "title: ", start2: "artist: ", stop: "</p>", image: "cover: ");
+            Station station = Station(method, Host.Page("m" + method + ".html", page), search, offset, start1, start2, stop, devider, image);
 
             Assert.Equal("Abba | Waterloo | http://radio.test/covers/w.jpg", Parse(station));
             station.Swap = "yes";
