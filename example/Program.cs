@@ -38,12 +38,13 @@ namespace MyStreamRadio.Example
             timer.Interval = 1000;
             timer.Tick += delegate
             {
-                Parser parser = Parser.GetInstance();
-                display.Artist = parser.Artist;
-                display.Title = parser.Title;
-                if (parser.Artist != "" && parser.Artist + " - " + parser.Title != song)
+                string artist = Parser.GetInstance().Artist;
+                string title = Parser.GetInstance().Title;
+                display.Artist = artist;
+                display.Title = title;
+                if (artist != "" && artist + " - " + title != song)
                 {
-                    song = parser.Artist + " - " + parser.Title;
+                    song = artist + " - " + title;
                     Console.WriteLine(song);
                 }
             };

@@ -15,7 +15,10 @@ namespace MediaPortal.Player
 
         public static event Action<string> PlayBackStarted;
 
-        public static bool Playing { get; private set; }
+        public static bool Playing
+        {
+            get { return Stream != 0; }
+        }
 
         // Handle of the playing stream, 0 while nothing plays.
         internal static int Stream { get; private set; }
@@ -23,13 +26,11 @@ namespace MediaPortal.Player
         public static void Play(string file)
         {
             Stream = ++lastStream;
-            Playing = true;
             PlayBackStarted?.Invoke(file);
         }
 
         public static void Stop()
         {
-            Playing = false;
             Stream = 0;
         }
     }
