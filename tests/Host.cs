@@ -1,5 +1,9 @@
 using System;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
 using Xunit;
 
 namespace MyStreamRadio.Tests
@@ -24,6 +28,36 @@ namespace MyStreamRadio.Tests
             string path = Path.Combine(Folder, name);
             File.WriteAllText(path, text);
             return new Uri(path).AbsoluteUri;
+        }
+
+        // Serves the text to every request on a free port of 127.0.0.1 and gives its URL.
+        public static string Serve(string text)
+        {
+            TcpListener free = new TcpListener(IPAddress.Loopback, 0);
+            free.Start();
+            string url = "http://127.0.0.1:" + ((IPEndPoint)free.LocalEndpoint).Port + "/";
+            free.Stop();
+            HttpListener listener = new HttpListener();
+            listener.Prefixes.Add(url);
+            listener.Start();
+            byte[] body = Encoding.UTF8.GetBytes(text);
+            new Thread(() =>
+            {
+                while (true)
+                {
+                    HttpListenerResponse response = listener.GetContext().Response;
+                    try
+                    {
+                        response.ContentLength64 = body.Length;
+                        response.OutputStream.Write(body, 0, body.Length);
+                        response.Close();
+                    }
+                    catch (Exception)
+                    {
+                    }
+                }
+            }) { IsBackground = true }.Start();
+            return url;
         }
 
         // Writes a station profile named after its station and gives its path.

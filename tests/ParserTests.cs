@@ -29,7 +29,7 @@ namespace MyStreamRadio.Tests
 
         [Theory]
         [InlineData("1", "<div class=\"np\">\n<p>Now: abba - waterloo <img src=\"covers/w.jpg\"></p>\n", "class=\"np\"", "1", "Now: ", "", "<img", " - ", "src=\"")]
-        [InlineData("2", "<ul class=\"np\">\n<li>cover: covers/w.jpg</li>\n<li>one: abba</li>\n<li>two: waterloo</li>\n", "class=\"np\"", "0", "one: ", "two: ", "</li>", "", "cover: ")]
+        [InlineData("2", "<ul class=\"np\">\n<p>cover: below\n<li>cover: covers/w.jpg</li>\n<li>one: abba</li>\n<li>two: waterloo</li>\n", "class=\"np\"", "0", "one: ", "two: ", "</li>", "", "cover: ")]
         [InlineData("3", "<p>title: waterloo</p>\n<p>artist: abba</p>\n<p>cover: covers/w.jpg</p>\n", "", "0", "title: ", "artist: ", "</p>", "", "cover: ")]
         public void Methods_1_to_3_store_the_song_swap_it_and_mark_when_nothing_is_found(string method, string page, string search,
             string offset, string start1, string start2, string stop, string devider, string image)
@@ -70,10 +70,19 @@ namespace MyStreamRadio.Tests
         [Fact]
         public void Method4_reads_an_xml_feed_by_element_paths()
         {
-            Station station = Station("4", Host.Page("m4.xml", "<now><song><artist>abba</artist><title>waterloo</title><cover>covers/w.jpg</cover></song></now>"),
+            Station station = Station("4", Host.Page("m4.xml", "<now><song><new/><artist>abba</artist><title>waterloo</title><cover>covers/w.jpg</cover></song></now>"),
                 start1: "now/song/title/", start2: "now/song/artist/", image: "now/song/cover/");
 
             Assert.Equal("Abba | Waterloo | http://radio.test/covers/w.jpg", Parse(station));
+
+            // A picture value too short to read fails each pass before the rest of the feed is read;
+            // the next passes still get the feed from the same host.
+            station.GetURL = Host.Serve("<now><song><artist>abba</artist><title>waterloo</title><cover>w</cover></song>" + new string(' ', 100000) + "</now>");
+            for (int i = 0; i < 3; i++)
+            {
+                station.Artist = null;
+                Assert.Equal("Abba | Waterloo | http://radio.test/covers/w.jpg", Parse(station));
+            }
         }
 
         [Fact]

@@ -1,5 +1,8 @@
+using System;
 using System.Diagnostics;
 using System.Drawing;
+using System.IO;
+using System.Text.RegularExpressions;
 using System.Threading;
 using System.Windows.Forms;
 using MediaPortal.GUI.MyStreamRadio;
@@ -40,6 +43,32 @@ namespace MyStreamRadio.Tests
         }
 
         [Fact]
+        public void A_pass_that_fails_waits_for_the_next_poll()
+        {
+            // A folder where the log file goes makes every pass throw.
+            string log = Path.Combine(Host.Folder, "Log", "Parser.log");
+            Directory.CreateDirectory(log);
+            string profile = Host.Profile(Host.Folder, "Failing Radio", "failing", "<method>1</method><get>" + Host.Page("failing.html", "") + "</get>");
+            TextWriter console = Console.Out;
+            StringWriter output = new StringWriter();
+            Console.SetOut(output);
+            try
+            {
+                g_Player.Play(profile);
+                Parser.GetInstance().SetParser(profile);
+                Thread.Sleep(500);
+                Assert.Single(Regex.Matches(output.ToString(), "Parser : Method 1"));
+            }
+            finally
+            {
+                g_Player.Stop();
+                Thread.Sleep(300);
+                Console.SetOut(console);
+                Directory.Delete(log);
+            }
+        }
+
+        [Fact]
         public void The_display_shows_its_values_and_lays_out_three_rows()
         {
             crtDisplay display = new crtDisplay();
@@ -53,6 +82,7 @@ namespace MyStreamRadio.Tests
                 new[] { display.Controls["lblArtist"].Text, display.Controls["lblTitle"].Text, display.Controls["lblDescription"].Text,
                     ((PictureBox)display.Controls["picStation"]).ImageLocation, ((PictureBox)display.Controls["picCountry"]).ImageLocation });
 
+            display.Size = new Size(600, 2);
             display.Size = new Size(600, 90);
 
             Assert.Equal(new[] { new Rectangle(100, 0, 400, 30), new Rectangle(100, 30, 400, 30), new Rectangle(100, 60, 400, 30),

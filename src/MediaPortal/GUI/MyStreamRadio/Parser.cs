@@ -97,20 +97,20 @@ namespace MediaPortal.GUI.MyStreamRadio
             _Artist = _station.Artist;
             _Title = _station.Title;
           }
-          for (int i = 0; i < 50; i++)
-          {
-            Thread.Sleep(100);
-            if (!g_Player.Playing)
-            {
-              // Aborting itself raises ThreadAbortException; the empty catch below does not stop
-              // it, because the runtime rethrows it at the end of the catch.
-              _thread.Abort();
-            }
-          }
-
         }
         catch (Exception)
         {
+        }
+
+        // A pass that failed waits for the next poll too.
+        for (int i = 0; i < 50; i++)
+        {
+          Thread.Sleep(100);
+          if (!g_Player.Playing)
+          {
+            // Aborting itself raises ThreadAbortException, which ends the worker.
+            _thread.Abort();
+          }
         }
       }
     }
@@ -254,7 +254,7 @@ namespace MediaPortal.GUI.MyStreamRadio
                     int istop2 = search1.IndexOf("\"", istart + actStation.Image.Length);
                     // The picture ends at whichever comes first, Stop or the closing quote of the
                     // attribute.
-                    if (istop == -1 || istop2 < istop)
+                    if (istop == -1 || (istop2 >= 0 && istop2 < istop))
                     {
                       istop = istop2;
                     }
@@ -410,11 +410,15 @@ namespace MediaPortal.GUI.MyStreamRadio
                 if (istart >= 0 && actStation.Image != "")
                 {
                   istop = search1.IndexOf(actStation.Stop, istart + actStation.Image.Length);
-                  actStation.Picture = actStation.ImageBase + search1.Substring(istart + actStation.Image.Length, istop - istart - actStation.Image.Length);
-                  ParserLog("Method 2: found image: " + actStation.Picture);
-                  // A picture path ending in "noimg.jpg" is cleared so no placeholder picture is
-                  // shown.
-                  if (actStation.Picture.Length > 8 && actStation.Picture.Substring(actStation.Picture.Length - 9, 9) == "noimg.jpg") actStation.Picture = "";
+                  // A picture is only read where Stop closes it.
+                  if (istop >= 0)
+                  {
+                    actStation.Picture = actStation.ImageBase + search1.Substring(istart + actStation.Image.Length, istop - istart - actStation.Image.Length);
+                    ParserLog("Method 2: found image: " + actStation.Picture);
+                    // A picture path ending in "noimg.jpg" is cleared so no placeholder picture is
+                    // shown.
+                    if (actStation.Picture.Length > 8 && actStation.Picture.Substring(actStation.Picture.Length - 9, 9) == "noimg.jpg") actStation.Picture = "";
+                  }
                 }
               }//found
 
@@ -614,6 +618,7 @@ namespace MediaPortal.GUI.MyStreamRadio
       {
         ParserLog("Request data from " + actStation.GetURL);
 
+        WebResponse webresponse = null;
         try
         {
           Uri uri = new Uri(actStation.GetURL);
@@ -621,7 +626,7 @@ namespace MediaPortal.GUI.MyStreamRadio
           wr.Credentials = new NetworkCredential("", "");
           // A two-second limit so a slow feed does not hold up the polling worker for long.
           wr.Timeout = 2000;
-          WebResponse webresponse = wr.GetResponse();
+          webresponse = wr.GetResponse();
           Stream xmlstream = webresponse.GetResponseStream();
 
           System.Text.Encoding enc = System.Text.Encoding.GetEncoding("utf-8");
@@ -638,7 +643,7 @@ namespace MediaPortal.GUI.MyStreamRadio
           {
             i++;
             reader.Read();
-            if (reader.NodeType == XmlNodeType.Element)
+            if (reader.NodeType == XmlNodeType.Element && !reader.IsEmptyElement)
             {
               loc = loc + reader.Name + "/";
             }
@@ -692,11 +697,15 @@ namespace MediaPortal.GUI.MyStreamRadio
             }
           }
           reader.Close();
-          webresponse.Close();
         }
         catch (Exception ex)
         {
           ParserLog("Error in parser 04 " + ex);
+        }
+        finally
+        {
+          // A failing pass closes its response too, so it holds no connection to the feed.
+          if (webresponse != null) webresponse.Close();
         }
       }
       else

@@ -15,7 +15,7 @@ namespace MediaPortal.GUI.MyStreamRadio
         private string _UserName = "";
         private string _Password = "";
 
-        private static bool requesting = false;
+        private static int requesting = 0;
 
         public Request(string url, string username = "", string password = "")
         {
@@ -31,10 +31,11 @@ namespace MediaPortal.GUI.MyStreamRadio
         /// </summary>
         public string PostData(params int[] optTimeout)
         {
-            while (requesting == true) System.Threading.Thread.Sleep(100);
+            // Taking the flag is one atomic step, so two callers never both see it free.
+            while (System.Threading.Interlocked.CompareExchange(ref requesting, 1, 0) == 1) System.Threading.Thread.Sleep(100);
+            System.Net.WebResponse webResponse = null;
             try
             {
-                requesting = true;
                 int timeout = 2000;
                 if (optTimeout.GetLength(0) > 0) timeout = optTimeout[0];
 
@@ -46,21 +47,23 @@ namespace MediaPortal.GUI.MyStreamRadio
                 // The body is always decoded as UTF-8, whatever charset the server declares.
                 string charSet = "utf-8";
 
-                System.Net.WebResponse webResponse = webRequest.GetResponse();
+                webResponse = webRequest.GetResponse();
                 System.IO.Stream dataStream = webResponse.GetResponseStream();
                 System.Text.Encoding encodeSet = System.Text.Encoding.GetEncoding(charSet);
                 System.IO.StreamReader streamReader = new System.IO.StreamReader(dataStream, encodeSet);
 
                 string page = streamReader.ReadToEnd();
                 webResponse.Close();
-                requesting = false;
+                requesting = 0;
                 return page;
             }
             catch
             {
+                // A failed read closes its response too, so it holds no connection.
+                if (webResponse != null) webResponse.Close();
                 // The flag must be cleared on every exit path, or every later call would wait
                 // forever.
-                requesting = false;
+                requesting = 0;
                 return "";
             }
         }

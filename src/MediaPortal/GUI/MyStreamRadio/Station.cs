@@ -80,12 +80,7 @@ namespace MediaPortal.GUI.MyStreamRadio
 
                                 if (Filename == aNameShort)                                   //station in xml-file found
                                 {
-                                    path =  Config.GetFolder(Config.Dir.Config);              //path
-                                    // The file that is loaded is rebuilt from the station name,
-                                    // not taken from the file that matched. It only works when the
-                                    // file is named after profile/station/name. If that file does
-                                    // not exist, QueryXml does nothing and every field stays null.
-                                    path = path + "\\Radio\\" + aName + ".xml";               //rename string from main name of station to xml file name
+                                    path = xmlFiles[j];                                       //the xml file whose short name matched
 
                                     QueryXml(path);                                           //procedure to read xml file
 

@@ -127,12 +127,15 @@ namespace MediaPortal.GUI.MyStreamRadio
 
             // Font size is 60 percent of the row height in pixels, used directly as points, so 34
             // gives 20.4. The size read from the font just above is overwritten. A height under 3
-            // makes it zero, and the Font constructor rejects a size of zero.
+            // makes it zero, which the Font constructor rejects, so the fonts are kept as they are.
             fntSize = (lblHeight*6)/10;
 
-            lblArtist.Font = new Font(lblArtist.Font.Name, fntSize, lblArtist.Font.Style);
-            lblTitle.Font  = new Font(lblTitle.Font.Name, fntSize, lblTitle.Font.Style);
-            lblDescription.Font = new Font(lblDescription.Font.Name, fntSize, lblDescription.Font.Style);
+            if (fntSize > 0)
+            {
+                lblArtist.Font = new Font(lblArtist.Font.Name, fntSize, lblArtist.Font.Style);
+                lblTitle.Font  = new Font(lblTitle.Font.Name, fntSize, lblTitle.Font.Style);
+                lblDescription.Font = new Font(lblDescription.Font.Name, fntSize, lblDescription.Font.Style);
+            }
 
             // DoEvents lets the repaint happen at once, but it can also dispatch other queued
             // events, including another Resize, while this method is still running.
