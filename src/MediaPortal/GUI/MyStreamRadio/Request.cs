@@ -53,18 +53,20 @@ namespace MediaPortal.GUI.MyStreamRadio
                 System.IO.StreamReader streamReader = new System.IO.StreamReader(dataStream, encodeSet);
 
                 string page = streamReader.ReadToEnd();
-                webResponse.Close();
                 requesting = 0;
                 return page;
             }
             catch
             {
-                // A failed read closes its response too, so it holds no connection.
-                if (webResponse != null) webResponse.Close();
                 // The flag must be cleared on every exit path, or every later call would wait
                 // forever.
                 requesting = 0;
                 return "";
+            }
+            finally
+            {
+                // The response is closed on every exit, a failed read too, so it holds no connection.
+                if (webResponse != null) webResponse.Close();
             }
         }
     }
