@@ -185,7 +185,7 @@ namespace MediaPortal.GUI.MyStreamRadio
 
             string[] lines = content.Split('\n');
 
-            string perse1 = string.Empty;
+            string data = string.Empty;
             string artist = string.Empty;
             string title = string.Empty;
 
@@ -229,18 +229,18 @@ namespace MediaPortal.GUI.MyStreamRadio
 
                 if (istart >= 0 && istop >= 0 && istop > istart)
                 {
-                  perse1 = search1.Substring(istart + actStation.Start1.Length, istop - istart - actStation.Start1.Length);
-                  ParserLog("Method 1: found data " + perse1);
+                  data = search1.Substring(istart + actStation.Start1.Length, istop - istart - actStation.Start1.Length);
+                  ParserLog("Method 1: found data " + data);
 
-                  istart = perse1.IndexOf(actStation.Devider);
+                  istart = data.IndexOf(actStation.Devider);
                   // Only the first match counts, and the divider must come after at least one
                   // character, so a leading divider is ignored.
                   if (istart > 0 && title == string.Empty)
                   {
                     // With Devider " - " and data "Abba - Waterloo", istart is 5, the artist is
                     // "Abba" and the title starts at 5 + 3 = 8, "Waterloo".
-                    title = ConvStr(perse1.Substring(istart + actStation.Devider.Length));
-                    artist = ConvStr(perse1.Substring(0, istart));
+                    title = ConvStr(data.Substring(istart + actStation.Devider.Length));
+                    artist = ConvStr(data.Substring(0, istart));
                     ParserLog("Method 1: found title= " + title + " artist= " + artist);
                   }
 
@@ -884,27 +884,27 @@ namespace MediaPortal.GUI.MyStreamRadio
       // Everything is lowercased first so only letters after a space, comma, "(" or "/" come out
       // in capitals.
       Input = Input.ToLower();
-      string C = "";
-      bool IsBlanc = true;
+      string converted = "";
+      bool atWordStart = true;
       for (int i = 0; i <= Input.Length - 1; i++)
       {
-        string Merker = Input[i].ToString();
-        if (Merker == " " || Merker == "," || Merker == "(" || Merker == "/")
+        string character = Input[i].ToString();
+        if (character == " " || character == "," || character == "(" || character == "/")
         {
-          IsBlanc = true;
+          atWordStart = true;
         }
 
-        if (IsBlanc == true & Merker != " " & Merker != "," & Merker != "(" & Merker != "/")
+        if (atWordStart == true & character != " " & character != "," & character != "(" & character != "/")
         {
-          C = C + Merker.ToUpper();
-          IsBlanc = false;
+          converted = converted + character.ToUpper();
+          atWordStart = false;
         }
         else
         {
-          C = C + Merker;
+          converted = converted + character;
         }
       }
-      return C;
+      return converted;
     }
 
     /// <summary>
