@@ -123,10 +123,9 @@ namespace MediaPortal.GUI.MyStreamRadio
                     doc.XmlResolver = null;
                     doc.Load(XmlFile);
 
-                    string pb0 = "";
+                    string value = "";
 
                     XmlNodeList nodeList;
-                    XmlNode node;
 
                     // GetElementsByTagName matches at any depth, so station elements nested
                     // anywhere in the document are read, not only profile/station.
@@ -135,30 +134,30 @@ namespace MediaPortal.GUI.MyStreamRadio
                     {
                         foreach (XmlNode xNode in stationNode)
                         {
-                            pb0 = xNode.InnerText.ToString();
+                            value = xNode.InnerText;
                             switch (xNode.Name)
                             {
-                                case "name": _Name = pb0;
+                                case "name": _Name = value;
                                     break;
-                                case "short": _NameShort = pb0;
+                                case "short": _NameShort = value;
                                     break;
-                                case "description": _Description = pb0;
+                                case "description": _Description = value;
                                     break;
-                                case "homepage": _Homepage = pb0;
+                                case "homepage": _Homepage = value;
                                     break;
-                                case "position": _Position = pb0;
+                                case "position": _Position = value;
                                     break;
-                                case "logo": _Logo = pb0;
+                                case "logo": _Logo = value;
                                     break;
-                                case "bouquet": _Bouquet = pb0;
+                                case "bouquet": _Bouquet = value;
                                     break;
-                                case "category": _Category = pb0;
+                                case "category": _Category = value;
                                     break;
-                                case "language": _Language = pb0;
+                                case "language": _Language = value;
                                     break;
-                                case "country": _Country = pb0;
+                                case "country": _Country = value;
                                     break;
-                                case "quality": _Quality = pb0;
+                                case "quality": _Quality = value;
                                     break;
                             }
                         }
@@ -169,10 +168,10 @@ namespace MediaPortal.GUI.MyStreamRadio
                     {
                         foreach (XmlNode xNode in streamNode)
                         {
-                            pb0 = xNode.InnerText.ToString();
+                            value = xNode.InnerText;
                             switch (xNode.Name)
                             {
-                                case "url": _URL = pb0;
+                                case "url": _URL = value;
                                     break;
                             }
                         }
