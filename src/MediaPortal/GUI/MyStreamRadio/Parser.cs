@@ -181,9 +181,7 @@ namespace MediaPortal.GUI.MyStreamRadio
         {
           try
           {
-            string content = this.HTML;
-
-            string[] lines = content.Split('\n');
+            string[] lines = HTML.Split('\n');
 
             string data = string.Empty;
             string artist = string.Empty;
@@ -345,9 +343,7 @@ namespace MediaPortal.GUI.MyStreamRadio
 
           try
           {
-            string content = this.HTML;
-
-            string[] lines = content.Split('\n');
+            string[] lines = HTML.Split('\n');
 
             string search1;
 
@@ -489,9 +485,7 @@ namespace MediaPortal.GUI.MyStreamRadio
 
           try
           {
-            string content = this.HTML;
-
-            string[] lines = content.Split('\n');
+            string[] lines = HTML.Split('\n');
 
             string search1;
 
@@ -629,7 +623,6 @@ namespace MediaPortal.GUI.MyStreamRadio
           webresponse = wr.GetResponse();
           Stream xmlstream = webresponse.GetResponseStream();
 
-          System.Text.Encoding enc = System.Text.Encoding.GetEncoding("utf-8");
           XmlTextReader reader = new XmlTextReader(xmlstream);
           // No external entities or DTDs are fetched while reading the feed.
           reader.XmlResolver = null;
@@ -659,7 +652,7 @@ namespace MediaPortal.GUI.MyStreamRadio
               {
                 if (artist1 == "")
                 {
-                  artist1 = ConvStr(reader.Value.ToString());
+                  artist1 = ConvStr(reader.Value);
                   ParserLog("Method 4: found artist at " + i + ": " + artist1);
                 }
                 actStation.Artist = artist1;
@@ -669,7 +662,7 @@ namespace MediaPortal.GUI.MyStreamRadio
               {
                 if (title1 == "")
                 {
-                  title1 = ConvStr(reader.Value.ToString());
+                  title1 = ConvStr(reader.Value);
                   ParserLog("Method 4: found title at " + i + ": " + title1);
                 }
                 actStation.Title = title1;
@@ -677,13 +670,13 @@ namespace MediaPortal.GUI.MyStreamRadio
 
               if (loc == actStation.Image)
               {
-                if (reader.Value.ToString().Substring(0, 4) != "http")
+                if (reader.Value.Substring(0, 4) != "http")
                 {
-                  actStation.Picture = actStation.ImageBase + reader.Value.ToString();
+                  actStation.Picture = actStation.ImageBase + reader.Value;
                 }
                 else
                 {
-                  actStation.Picture = reader.Value.ToString();
+                  actStation.Picture = reader.Value;
                 }
 
                 // A picture URL without a three-letter extension gets a trailing "/".
@@ -733,9 +726,7 @@ namespace MediaPortal.GUI.MyStreamRadio
         {
           try
           {
-            string content = this.HTML;
-
-            string[] lines = content.Split('\n');
+            string[] lines = HTML.Split('\n');
 
             string artist = string.Empty;
             string title = string.Empty;
