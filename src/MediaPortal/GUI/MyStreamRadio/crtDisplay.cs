@@ -121,14 +121,12 @@ namespace MediaPortal.GUI.MyStreamRadio
             picCountry.Height = Height;
             picCountry.Location = new Point(c * 5, 0);
 
-            float fntSize = lblArtist.Font.SizeInPoints;
-
             float lblHeight = lblArtist.Height;
 
             // Font size is 60 percent of the row height in pixels, used directly as points, so 34
-            // gives 20.4. The size read from the font just above is overwritten. A height under 3
-            // makes it zero, which the Font constructor rejects, so the fonts are kept as they are.
-            fntSize = (lblHeight*6)/10;
+            // gives 20.4. A height under 3 makes it zero, which the Font constructor rejects, so the
+            // fonts are kept as they are.
+            float fntSize = (lblHeight*6)/10;
 
             if (fntSize > 0)
             {
