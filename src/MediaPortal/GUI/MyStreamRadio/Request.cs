@@ -53,18 +53,17 @@ namespace MediaPortal.GUI.MyStreamRadio
                 System.IO.StreamReader streamReader = new System.IO.StreamReader(dataStream, encodeSet);
 
                 string page = streamReader.ReadToEnd();
-                requesting = 0;
                 return page;
             }
             catch
             {
-                // The flag must be cleared on every exit path, or every later call would wait
-                // forever.
-                requesting = 0;
                 return "";
             }
             finally
             {
+                // The flag must be cleared on every exit path, or every later call would wait
+                // forever.
+                requesting = 0;
                 // The response is closed on every exit, a failed read too, so it holds no connection.
                 if (webResponse != null) webResponse.Close();
             }
